@@ -1,18 +1,99 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Belvevik.RegulHartComm.Dtm.Infrastructure;
+using Belvevik.RegulHartComm.Dtm.Infrastructure.UI;
 using Belvevik.RegulHartComm.Dtm.Infrastructure.UI.Messages;
 using Belvevik.RegulHartComm.Dtm.UserInterface.ChangeAddress;
 using Belvevik.RegulHartComm.Dtm.UserInterface.ScanDevices;
+using Fdt;
+using Fdt.Dtm;
+using Fdt.Dtm.CommonComponent.Infrastructure;
+using Hart;
 using Xunit;
 
 namespace Belvevik.RegulHartComm.Dtm.Tests
 {
+    /// <summary>
+    /// The UI functions run against the DTM as the frame joins them: created by the frame,
+    /// initialized with a component whose messaging is the DTM.
+    /// </summary>
     public class UserInterfaceTests
     {
+        private readonly List<HartDevice> _devices = HartNetwork.Load("network.txt");
+        private readonly RegulHartCommDtm _dtm;
+        private readonly List<DtmEventMessage> _events = new List<DtmEventMessage>();
+
+        public UserInterfaceTests()
+        {
+            _dtm = new RegulHartCommDtm(new DtmComponent(), _devices);
+            _dtm.DtmSpecificEventOccured += _events.AddRange;
+        }
+
+        private UserInterfaceFunctionComponent Open(GuiFunction function)
+        {
+            var component = new UserInterfaceFunctionComponent(_dtm);
+            function.EndInitialize(function.BeginInitialize(component, null, null, null));
+            return component;
+        }
+
         private static DeviceAdrInfo Device(uint shortAddress, string tag)
         {
             return new DeviceAdrInfo(shortAddress, tag, "type", Guid.NewGuid());
+        }
+
+        [Fact]
+        public void ChangeAddressDeliversTheDevicesAndApplyWritesTheNewAddress()
+        {
+            var function = new DeviceAddressListFunction();
+            var component = Open(function);
+            Assert.Equal(new[] { StandardActionId.Close, StandardActionId.Apply }, component.StandardActions.Select(action => action.ActionId).ToArray());
+            Assert.Equal("Refresh", Assert.Single(component.CustomActions).ActionName);
+
+            var viewModel = new DeviceAddressListViewModel();
+            viewModel.UpdateChannels(Assert.IsType<DeviceInfoUpdateMessage>(Assert.Single(_events)).DeviceChannels);
+            Assert.Equal(new[] { "AI1", "AI2" }, viewModel.Channels.Select(channel => channel.ChannelName));
+            Assert.Equal(_devices.Select(device => device.Tag), viewModel.Channels.SelectMany(channel => channel.DeviceAdrInfoList).Select(device => device.DeviceName));
+
+            viewModel.Channels[1].DeviceAdrInfoList[0].DeviceAdr = 7;
+            // The request as DeviceAddressListController builds it on Apply.
+            var request = new WriteDeviceAdrRequestMessage();
+            foreach (var channel in viewModel.Channels)
+            {
+                request.DeviceChannels.Add(channel.ChannelName, channel.DeviceAdrInfoList
+                    .Select(device => new DeviceAdrInfo(device.DeviceAdr, device.DeviceName, device.DeviceType, device.SystemTag)).ToArray());
+            }
+
+            Assert.IsType<WriteDeviceAdrResponseMessage>(Assert.Single(Send(request)));
+            Assert.Equal(7, _devices.Single(device => device.Tag == "LT-201").ShortAddress);
+
+            Send(new TriggerDeviceInfoUpdateRequestMessage());
+            Assert.Equal(7u, ((DeviceInfoUpdateMessage)_events.Last()).DeviceChannels["AI2"][0].ShortAddress);
+            function.EndClose(function.BeginClose(null, null, null));
+        }
+
+        [Fact]
+        public void ScanDevicesYieldsTheNetworkTree()
+        {
+            var component = Open(new ScanDevicesFunction());
+            Assert.Equal(StandardActionId.CloseCurrentTool, Assert.Single(component.StandardActions).ActionId);
+
+            var viewModel = new ScanDevicesViewModel();
+            viewModel.Update(Assert.IsType<ScanDevicesMessage>(Assert.Single(_events)).ChannelDevices.ToArray());
+            Assert.Equal(new[] { "AI1", "AI2" }, viewModel.Nodes.Select(node => node.Name));
+            Assert.Equal(new[] { "Primary master", "Secondary master" }, viewModel.Nodes[0].Nodes.Select(node => node.Name));
+            Assert.Equal(new[] { "PT-101 (1)", "TT-102 (2)" }, viewModel.Nodes[0].Nodes[0].Nodes.Select(node => node.Name));
+        }
+
+        [Fact]
+        public void ARequestOfAnotherTypeFailsTheSend()
+        {
+            Assert.Throws<FdtOperationFailedException>(() => Send(new TestCommandRequestMessage()));
+        }
+
+        private FdtList<DtmResponseMessage> Send(DtmRequestMessage request)
+        {
+            return _dtm.EndSendMessages(_dtm.BeginSendMessages(new FdtList<DtmRequestMessage>(request)));
         }
 
         [Fact]

@@ -1,14 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Belvevik.RegulHartComm.Dtm.Infrastructure;
 using Belvevik.RegulHartComm.Dtm.Infrastructure.UI;
 using Belvevik.RegulHartComm.Dtm.Infrastructure.UI.Messages;
+using Belvevik.RegulHartComm.Dtm.Infrastructure.UI.Utils;
 using Belvevik.RegulHartComm.Dtm.UserInterface.ChangeAddress;
 using Belvevik.RegulHartComm.Dtm.UserInterface.ScanDevices;
 using Fdt;
 using Fdt.Dtm;
+using Fdt.Dtm.CommonComponent.Contract.DtmOperations;
 using Fdt.Dtm.CommonComponent.Infrastructure;
+using Fdt.Dtm.Functions;
 using Hart;
 using Xunit;
 
@@ -139,6 +143,58 @@ namespace Belvevik.RegulHartComm.Dtm.Tests
             Assert.Equal("AI1", channelNode.Name);
             Assert.Equal("Primary master", Assert.Single(channelNode.Nodes).Name);
             Assert.Equal("PT-101 (1)", Assert.Single(Assert.Single(channelNode.Nodes).Nodes).Name);
+        }
+
+        [Fact]
+        public void GuiFunctionRejectsAnEmptyLabelAndAForeignAsyncResult()
+        {
+            var function = new DeviceAddressListFunction();
+
+            Assert.Throws<FdtInvalidValueException>(() => function.DtmSystemGuiLabel = string.Empty);
+            Assert.Throws<FdtInvalidReferenceException>(() => function.EndInitialize(Task.CompletedTask));
+            Assert.Throws<FdtInvalidReferenceException>(() => function.EndClose(Task.CompletedTask));
+        }
+
+        /// <summary>
+        /// Stands in for a caller of the library base GuiCommandFunction.
+        /// </summary>
+        private class CommandFunction : GuiCommandFunction
+        {
+            public readonly FunctionResult Result = new FunctionResult();
+
+            protected override FunctionResult ExecuteCommand(int functionId, FdtList<FunctionArgument> parameters, ProgressCallback progress, DtmOperationCancellationToken cancellationToken)
+            {
+                return Result;
+            }
+
+            protected override IGuiFunctionController CreateController()
+            {
+                return null;
+            }
+        }
+
+        [Fact]
+        public void GuiCommandFunctionGivesExecuteCommandsResultAndRejectsAForeignAsyncResult()
+        {
+            var function = new CommandFunction();
+            Open(function);
+
+            Assert.Same(function.Result, function.EndExecute(function.BeginExecute(1, new FdtList<FunctionArgument>(), null, null, null)));
+            Assert.Throws<FdtInvalidReferenceException>(() => function.CancelExecute(Task.CompletedTask));
+            Assert.Throws<FdtInvalidReferenceException>(() => function.EndExecute(Task.CompletedTask));
+        }
+
+        [Fact]
+        public void RelayCommandRunsItsActionWhenItsPredicateAllows()
+        {
+            object executed = null;
+            var command = new RelayCommand(parameter => executed = parameter, parameter => parameter != null);
+
+            Assert.False(command.CanExecute(null));
+            Assert.True(command.CanExecute(1));
+            Assert.True(new RelayCommand(parameter => { }).CanExecute(null));
+            command.Execute(1);
+            Assert.Equal(1, executed);
         }
     }
 }

@@ -38,16 +38,15 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 		/// <returns>The result of the async operation.</returns>
 		public IAsyncResult BeginGetDataInfo(ProgressCallback progress, AsyncCallback callback, object asyncState)
 		{
-			// The operation carries no completion callback, so the AsyncCallback and asyncState
-			// given by the caller are never invoked; callers must wait on the returned result
-			// instead.
+			// The operation calls the caller's AsyncCallback when it completes, and carries the
+			// asyncState as its AsyncState.
 			var operation = new DtmOperation<DataInfo>(
 				"IInstanceData.BeginGetDataInfo",
 				(context, cancellationToken) =>
 				{
 					// An empty DataInfo stands for a device with no accessible data.
 					return new DataInfo();
-				});
+				}, callback, asyncState);
 
 			// Starting before returning means the caller may find the operation already finished
 			// when it calls End or Cancel.
@@ -106,7 +105,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 					// The read requests are ignored and an empty response list is returned, so
 					// every read yields zero responses regardless of how many were requested.
 					return new FdtList<ResponseInfo>();
-				});
+				}, callback, asyncState);
 
 			_DtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.Asynchronous);
 
@@ -163,7 +162,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 					// Write requests are discarded; nothing reaches the device and the response
 					// list is empty.
 					return new FdtList<ResponseInfo>();
-				});
+				}, callback, asyncState);
 
 			_DtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.Asynchronous);
 

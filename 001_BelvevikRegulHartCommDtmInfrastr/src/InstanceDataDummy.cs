@@ -38,7 +38,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 		/// <returns>The result of the async operation.</returns>
 		public IAsyncResult BeginGetDataInfo(ProgressCallback progress, AsyncCallback callback, object asyncState)
 		{
-			// As in the other placeholders, the caller's callback and state are not passed to the
+			// As in the other placeholders, the caller's callback and state are passed to the
 			// operation.
 			var operation = new DtmOperation<DataInfo>(
 				"IInstanceData.BeginGetDataInfo",
@@ -46,7 +46,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 				{
 					// An empty DataInfo means no instance data is exposed.
 					return new DataInfo();
-				});
+				}, callback, asyncState);
 
 			// The operation may finish before this method returns.
 			_dtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.Asynchronous);
@@ -101,7 +101,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 				{
 					// Every read returns an empty response list whatever was requested.
 					return new FdtList<ResponseInfo>();
-				});
+				}, callback, asyncState);
 
 			_dtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.Asynchronous);
 
@@ -155,7 +155,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 				{
 					// Write requests are ignored; nothing is stored in the instance data.
 					return new FdtList<ResponseInfo>();
-				});
+				}, callback, asyncState);
 
 			_dtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.Asynchronous);
 

@@ -35,13 +35,10 @@ namespace Fdt.Dtm.CommonComponent.Infrastructure.DtmOperations
 
         protected DtmOperation(string name, Func<DtmOperationContext, DtmOperationCancellationToken, object> body, AsyncCallback callback, object asyncState)
         {
-            Name = name;
             _body = body;
             _callback = callback;
             AsyncState = asyncState;
         }
-
-        public string Name { get; }
 
         public object AsyncState { get; }
 

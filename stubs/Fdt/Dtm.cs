@@ -92,11 +92,8 @@ namespace Fdt.Dtm
     {
         public StandardActionItem(bool isSupported, StandardActionId actionId)
         {
-            IsSupported = isSupported;
             ActionId = actionId;
         }
-
-        public bool IsSupported { get; }
 
         public StandardActionId ActionId { get; }
     }
@@ -108,12 +105,9 @@ namespace Fdt.Dtm
     {
         public ApplicationSpecificActionItem(bool isSupported, int applicationSpecificActionId, string actionName, string description)
         {
-            IsSupported = isSupported;
             ApplicationSpecificActionId = applicationSpecificActionId;
             ActionName = actionName;
         }
-
-        public bool IsSupported { get; }
 
         public int ApplicationSpecificActionId { get; }
 
@@ -146,10 +140,7 @@ namespace Fdt.Dtm
     {
         public DatasetFormatId(string id)
         {
-            Id = Guid.Parse(id);
         }
-
-        public Guid Id { get; }
     }
 
     public enum DeviceTypeCategory

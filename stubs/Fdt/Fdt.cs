@@ -63,12 +63,9 @@ namespace Fdt
         public BusCategory(Guid protocolId, CategoryType category)
         {
             ProtocolId = protocolId;
-            Category = category;
         }
 
         public Guid ProtocolId { get; }
-
-        public CategoryType Category { get; }
     }
 
     /// <summary>

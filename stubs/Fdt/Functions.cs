@@ -34,15 +34,12 @@ namespace Fdt.Dtm.Functions
         {
             FunctionId = functionId;
             Label = label;
-            Enabled = enabled;
             Hidden = hidden;
         }
 
         public int FunctionId { get; }
 
         public string Label { get; }
-
-        public bool Enabled { get; }
 
         public bool Hidden { get; }
 
@@ -123,13 +120,7 @@ namespace Fdt.Dtm.Reporting
     {
         public ExecutableReport(string label, bool isDefault, int reportId)
         {
-            Label = label;
-            ReportId = reportId;
         }
-
-        public string Label { get; }
-
-        public int ReportId { get; }
     }
 
     /// <summary>

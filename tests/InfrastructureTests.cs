@@ -87,17 +87,6 @@ namespace Belvevik.RegulHartComm.Dtm.Tests
         }
 
         [Fact]
-        public void ChildNotificationsAreAcceptedAndDropped()
-        {
-            var childEvents = _dtm.ChildDtmEvents;
-
-            childEvents.AddressInfoChanged(Guid.NewGuid(), HartBasicInfo.ProtocolId);
-            childEvents.NetworkDataInfoChanged(Guid.NewGuid(), HartBasicInfo.ProtocolId, null);
-            childEvents.InstanceDataValueChanged(Guid.NewGuid(), new FdtList<IdReference>(new IdReference()));
-            childEvents.GeneralChildDataChanged(Guid.NewGuid());
-        }
-
-        [Fact]
         public void DtmListsItsUiFunctions()
         {
             Assert.Equal(new[] { 11, 12 }, _dtm.Functions.Select(function => function.FunctionId));

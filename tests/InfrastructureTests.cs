@@ -28,11 +28,15 @@ namespace Belvevik.RegulHartComm.Dtm.Tests
         {
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
             var progress = new List<int>();
+            var state = new object();
+            var calledBack = new TaskCompletionSource<IAsyncResult>();
 
             var reporting = _dtm.Reporting;
-            var result = reporting.EndGenerateReport(reporting.BeginGenerateReport(1, new Uri(folder.FullName + "/"), (info, state) => progress.Add(info.Percent), null, null));
+            var result = reporting.EndGenerateReport(reporting.BeginGenerateReport(1, new Uri(folder.FullName + "/"), (info, progressState) => progress.Add(info.Percent), calledBack.SetResult, state));
 
             Assert.Equal("TestReport.xhtml", result);
+            Assert.True(calledBack.Task.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Same(state, calledBack.Task.Result.AsyncState);
             Assert.Contains("This is a test report", File.ReadAllText(Path.Combine(folder.FullName, result)));
             Assert.Equal(Enumerable.Range(0, 100).Concat(new[] { 100 }), progress);
         }

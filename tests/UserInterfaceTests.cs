@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using Belvevik.RegulHartComm.Dtm.Infrastructure;
 using Belvevik.RegulHartComm.Dtm.Infrastructure.UI;
@@ -46,6 +48,20 @@ namespace Belvevik.RegulHartComm.Dtm.Tests
             return new DeviceAdrInfo(shortAddress, tag, "type", Guid.NewGuid());
         }
 
+        /// <summary>
+        /// The event as a user interface receives it when the frame passes it by data contract.
+        /// </summary>
+        private static T Serialized<T>(T message)
+        {
+            var serializer = new DataContractSerializer(typeof(T));
+            using (var stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, message);
+                stream.Position = 0;
+                return (T)serializer.ReadObject(stream);
+            }
+        }
+
         [Fact]
         public void ChangeAddressDeliversTheDevicesAndApplyWritesTheNewAddress()
         {
@@ -54,8 +70,10 @@ namespace Belvevik.RegulHartComm.Dtm.Tests
             Assert.Equal(new[] { StandardActionId.Close, StandardActionId.Apply }, component.StandardActions.Select(action => action.ActionId).ToArray());
             Assert.Equal("Refresh", Assert.Single(component.CustomActions).ActionName);
 
+            var update = Serialized(Assert.IsType<DeviceInfoUpdateMessage>(Assert.Single(_events)));
+            Assert.Equal(new[] { 0, 63 }, new[] { update.MinAddress, update.MaxAddress });
             var viewModel = new DeviceAddressListViewModel();
-            viewModel.UpdateChannels(Assert.IsType<DeviceInfoUpdateMessage>(Assert.Single(_events)).DeviceChannels);
+            viewModel.UpdateChannels(update.DeviceChannels);
             Assert.Equal(new[] { "AI1", "AI2" }, viewModel.Channels.Select(channel => channel.ChannelName));
             Assert.Equal(_devices.Select(device => device.Tag), viewModel.Channels.SelectMany(channel => channel.DeviceAdrInfoList).Select(device => device.DeviceName));
 
@@ -83,7 +101,7 @@ namespace Belvevik.RegulHartComm.Dtm.Tests
             Assert.Equal(StandardActionId.CloseCurrentTool, Assert.Single(component.StandardActions).ActionId);
 
             var viewModel = new ScanDevicesViewModel();
-            viewModel.Update(Assert.IsType<ScanDevicesMessage>(Assert.Single(_events)).ChannelDevices.ToArray());
+            viewModel.Update(Serialized(Assert.IsType<ScanDevicesMessage>(Assert.Single(_events))).ChannelDevices.ToArray());
             Assert.Equal(new[] { "AI1", "AI2" }, viewModel.Nodes.Select(node => node.Name));
             Assert.Equal(new[] { "Primary master", "Secondary master" }, viewModel.Nodes[0].Nodes.Select(node => node.Name));
             Assert.Equal(new[] { "PT-101 (1)", "TT-102 (2)" }, viewModel.Nodes[0].Nodes[0].Nodes.Select(node => node.Name));

@@ -85,7 +85,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
                     // The result is the bare file name, not the full path.
                     return ReportFileName;
                 }
-                , callback);
+                , callback, asyncState);
             _deviceModel.DtmOperation.Start(ar, DtmOperationExecutionType.Serial);
             return ar;
         }

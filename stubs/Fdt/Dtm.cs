@@ -2,6 +2,7 @@
 // DTM hands to the frame, the messages between a DTM and its user interface, and the identity of
 // a DTM and its device types, with only the members that the DTM calls.
 using System;
+using System.Runtime.Serialization;
 using Fdt.Dtm.CommonComponent.Contract.UserInterface;
 
 namespace Fdt.Dtm
@@ -23,6 +24,7 @@ namespace Fdt.Dtm
     /// <summary>
     /// An event that a DTM sends to its user-interface functions.
     /// </summary>
+    [DataContract]
     public abstract class DtmEventMessage
     {
     }

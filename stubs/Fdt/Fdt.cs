@@ -2,6 +2,7 @@
 // exceptions that the DTM uses, with only the members that it calls.
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace Fdt
 {
@@ -22,6 +23,7 @@ namespace Fdt
     /// <summary>
     /// Base of the FDT data types.
     /// </summary>
+    [DataContract]
     public abstract class FdtDatatype<T> where T : FdtDatatype<T>
     {
     }

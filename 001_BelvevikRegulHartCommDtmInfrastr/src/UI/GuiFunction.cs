@@ -66,8 +66,14 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure.UI
             {
                 throw new FdtInvalidReferenceException("The 'asyncResult' argument contains a wrong reference.");
             }
-            op.Wait();
-            op.Dispose();
+            try
+            {
+                op.Wait();
+            }
+            finally
+            {
+                op.Dispose();
+            }
         }
 
         /// <summary>

@@ -54,14 +54,15 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure.UI
             if (action == null) throw new ArgumentNullException("action");
             Action wrapper = () =>
             {
-                // Exceptions from the action are caught and dropped in both modes, so neither the
-                // caller nor the dispatcher sees them.
+                // In synchronous mode an exception from the action reaches the caller. In
+                // asynchronous mode it is shown to the user, and the dispatcher does not see it.
                 try
                 {
                     action.Invoke();
                 }
-                catch (Exception)
+                catch (Exception e) when (!synchronously)
                 {
+                    GuiComponent.FrameUi.ShowMessageBox(e.Message);
                 }
             };
             if (synchronously)

@@ -18,10 +18,10 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure.UI.Messages
     [DataContract]
     public class DeviceInfoUpdateMessage : DtmEventMessage
     {
-        public int MinAddress { get; }
-        public int MaxAddress { get; }
+        [DataMember] public int MinAddress { get; private set; }
+        [DataMember] public int MaxAddress { get; private set; }
 
-        [DataMember] public Dictionary<string, DeviceAdrInfo[]> DeviceChannels { get; } = new Dictionary<string, DeviceAdrInfo[]>();
+        [DataMember] public Dictionary<string, DeviceAdrInfo[]> DeviceChannels { get; private set; } = new Dictionary<string, DeviceAdrInfo[]>();
 
         public DeviceInfoUpdateMessage(int minAddress, int maxAddress)
         {

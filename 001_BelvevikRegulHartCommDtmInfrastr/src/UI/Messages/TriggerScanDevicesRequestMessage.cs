@@ -20,8 +20,8 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure.UI.Messages
     [DataContract]
     public class ChannelDeviceInfo : FdtDatatype<ChannelDeviceInfo>
     {
-        [DataMember] public string Name { get; }
-        [DataMember] public FdtList<MasterDeviceInfo> MasterDevices { get; } = new FdtList<MasterDeviceInfo>();
+        [DataMember] public string Name { get; private set; }
+        [DataMember] public FdtList<MasterDeviceInfo> MasterDevices { get; private set; } = new FdtList<MasterDeviceInfo>();
 
         public ChannelDeviceInfo(string name)
         {
@@ -32,8 +32,8 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure.UI.Messages
     [DataContract]
     public class MasterDeviceInfo : FdtDatatype<MasterDeviceInfo>
     {
-        [DataMember] public string Name { get; }
-        [DataMember] public FdtList<SlaveDeviceInfo> SlaveDevices { get; } = new FdtList<SlaveDeviceInfo>();
+        [DataMember] public string Name { get; private set; }
+        [DataMember] public FdtList<SlaveDeviceInfo> SlaveDevices { get; private set; } = new FdtList<SlaveDeviceInfo>();
 
         public MasterDeviceInfo(string name)
         {
@@ -44,11 +44,11 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure.UI.Messages
     [DataContract]
     public class SlaveDeviceInfo : FdtDatatype<SlaveDeviceInfo>
     {
-        [DataMember] public string Name { get; }
+        [DataMember] public string Name { get; private set; }
         /// <summary>
         /// Short address as an int. No range is enforced here.
         /// </summary>
-        [DataMember] public int ShortAdr { get; }
+        [DataMember] public int ShortAdr { get; private set; }
 
         public SlaveDeviceInfo(string name, int shortAdr)
         {
@@ -63,6 +63,6 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure.UI.Messages
     [DataContract]
     public class ScanDevicesMessage : DtmEventMessage
     {
-        [DataMember] public FdtList<ChannelDeviceInfo> ChannelDevices { get; } = new FdtList<ChannelDeviceInfo>();
+        [DataMember] public FdtList<ChannelDeviceInfo> ChannelDevices { get; private set; } = new FdtList<ChannelDeviceInfo>();
     }
 }

@@ -47,16 +47,16 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure.UI.Messages
     public class DeviceAdrInfo : FdtDatatype<DeviceAdrInfo>
     {
         [DataMember]
-        public uint ShortAddress { get; }
+        public uint ShortAddress { get; private set; }
 
         [DataMember]
-        public string DeviceName { get; }
+        public string DeviceName { get; private set; }
 
         [DataMember]
-        public string DeviceType { get; }
+        public string DeviceType { get; private set; }
 
         [DataMember]
-        public System.Guid SystemTag { get; }
+        public System.Guid SystemTag { get; private set; }
 
         public DeviceAdrInfo(uint shortAddress, string deviceName, string deviceType, System.Guid systemTag)
         {

@@ -46,9 +46,9 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.Controls
             IPTextBox ipTextBox = d as IPTextBox;
             if (ipTextBox != null)
             {
-                // Any value with fewer than four dot-separated parts, including the empty default,
-                // shows as 0.0.0.0. Extra parts beyond four are ignored.
-                var targetStrings = ((String)e.NewValue).Split('.');
+                // Any value with fewer than four dot-separated parts, including the empty default
+                // and null, shows as 0.0.0.0. Extra parts beyond four are ignored.
+                var targetStrings = ((String)e.NewValue ?? string.Empty).Split('.');
                 if(targetStrings.Length < 4)
                 { targetStrings = new String[]{"0", "0", "0", "0"};}
 
@@ -70,7 +70,7 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.Controls
 
             // This Split runs before the template parts are looked up. Each field is only filled
             // when all four parts are present.
-            var stringOfEach = IPStringContent.Split('.');
+            var stringOfEach = (IPStringContent ?? string.Empty).Split('.');
 
             _templateLeftTextBox = GetTemplateChild(TEMPLATE_LEFT_TEXT_BOX) as TextBox;
             _templateMidLeftTextBox = GetTemplateChild(TEMPLATE_MID_LEFT_TEXT_BOX) as TextBox;
@@ -255,10 +255,11 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.Controls
             var bindingExpression = GetBindingExpression(IPStringContentProperty);
             if (bindingExpression != null)
             {
-                // With UpdateSourceTrigger.PropertyChanged, every edit in any field rewrites
-                // IPStringContent. Otherwise the value is only saved by _setNextTextBoxFocus when
-                // leaving the right field.
-                if (bindingExpression.ParentBinding.UpdateSourceTrigger == UpdateSourceTrigger.PropertyChanged)
+                // With UpdateSourceTrigger.PropertyChanged, or Default, which is PropertyChanged for
+                // this property, every edit in any field rewrites IPStringContent. Otherwise the
+                // value is only saved when a field is left.
+                if (bindingExpression.ParentBinding.UpdateSourceTrigger == UpdateSourceTrigger.PropertyChanged
+                    || bindingExpression.ParentBinding.UpdateSourceTrigger == UpdateSourceTrigger.Default)
                 {
                     _saveIpString();
                 }
@@ -364,9 +365,8 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.Controls
                 }
             }
 
-            // Leaving any field moves focus to the next one. Leaving the right field saves the
-            // address instead.
-            _setNextTextBoxFocus(textBox);
+            // Leaving any field saves the address. Focus stays where the user moved it.
+            _saveIpString();
         }
     }
 }

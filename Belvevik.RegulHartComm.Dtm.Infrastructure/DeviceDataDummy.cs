@@ -16,7 +16,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 		/// <summary>
 		/// Needed only to start operations and to read the system tag passed to event handlers.
 		/// </summary>
-		private readonly IDtmComponent _DtmComponent;
+		private readonly IDtmComponent _dtmComponent;
 
 		/// <summary>
 		/// Initializes a new instance of the DeviceDataDummy class.
@@ -24,7 +24,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 		/// <param name="dtmComponent">IDtmComponent</param>
 		public DeviceDataDummy(IDtmComponent dtmComponent)
 		{
-			_DtmComponent = dtmComponent;
+			_dtmComponent = dtmComponent;
 		}
 
 		#region IInstanceData Members
@@ -50,7 +50,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 
 			// Starting before returning means the caller may find the operation already finished
 			// when it calls End or Cancel.
-			_DtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.Asynchronous);
+			_dtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.Asynchronous);
 
 			return operation;
 		}
@@ -107,7 +107,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 					return new FdtList<ResponseInfo>();
 				}, callback, asyncState);
 
-			_DtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.Asynchronous);
+			_dtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.Asynchronous);
 
 			return operation;
 		}
@@ -164,7 +164,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 					return new FdtList<ResponseInfo>();
 				}, callback, asyncState);
 
-			_DtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.Asynchronous);
+			_dtmComponent.DtmOperation.Start(operation, DtmOperationExecutionType.Asynchronous);
 
 			return operation;
 		}
@@ -217,7 +217,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 			{
 				// Handlers receive this DTM's system tag so they can tell which instance raised
 				// the change.
-				handler.Invoke(_DtmComponent.RuntimeInformation.DtmSystemTag, changedaccessbiledata);
+				handler.Invoke(_dtmComponent.RuntimeInformation.DtmSystemTag, changedaccessbiledata);
 			}
 		}
 
@@ -253,7 +253,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 			{
 				// The bool is passed on as given; it is not mapped to a ModificationInDevice
 				// value.
-				handler(_DtmComponent.RuntimeInformation.DtmSystemTag, modifiedonline);
+				handler(_dtmComponent.RuntimeInformation.DtmSystemTag, modifiedonline);
 			}
 		}
 

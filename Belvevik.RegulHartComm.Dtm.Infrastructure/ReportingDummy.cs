@@ -23,8 +23,8 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
         private const int ReportId = 1;
         private const string ReportContent = "<body><h1>This is a test report created using DTM Common Component!</h1></body>";
         private const string ReportFileName = "TestReport.xhtml";
-        private ReportInfo _ReportInfo;
-        private IDtmComponent _deviceModel;
+        private ReportInfo _reportInfo;
+        private IDtmComponent _dtmComponent;
 
         #endregion
 
@@ -32,10 +32,10 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
         /// The single report is registered with id ReportId, and BeginGenerateReport rejects any
         /// other id.
         /// </summary>
-        public ReportingDummy(IDtmComponent deviceModel)
+        public ReportingDummy(IDtmComponent dtmComponent)
         {
-            _deviceModel = deviceModel;
-            _ReportInfo = new ReportInfo
+            _dtmComponent = dtmComponent;
+            _reportInfo = new ReportInfo
             {
                 AvailableReports = new FdtList<ReportItem>
                 {
@@ -46,7 +46,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 
         #region IReporting Members
 
-        public ReportInfo Reports => _ReportInfo;
+        public ReportInfo Reports => _reportInfo;
 
         #endregion
 
@@ -86,7 +86,7 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
                     return ReportFileName;
                 }
                 , callback, asyncState);
-            _deviceModel.DtmOperation.Start(ar, DtmOperationExecutionType.Serial);
+            _dtmComponent.DtmOperation.Start(ar, DtmOperationExecutionType.Serial);
             return ar;
         }
 

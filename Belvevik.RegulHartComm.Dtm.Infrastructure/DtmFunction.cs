@@ -95,14 +95,14 @@ namespace Belvevik.RegulHartComm.Dtm.Infrastructure
 		{
 			// A null applicationId is kept as null, so the function is not bound to any
 			// application.
-			CommandFunction localfunc = new CommandFunction(Id, Name, enabled, !visible) { ApplicationId = applicationId, Descriptor = Description };
+			CommandFunction commandFunction = new CommandFunction(Id, Name, enabled, !visible) { ApplicationId = applicationId, Descriptor = Description };
 
 			// Each null argument list becomes null, not an empty list; callers must tell "none
 			// given" apart from "empty".
-			localfunc.InputArguments = ToFunctionArgumentDescriptionList(inputParameters);
-			localfunc.OutputArguments = ToFunctionArgumentDescriptionList(resultParameters);
+			commandFunction.InputArguments = ToFunctionArgumentDescriptionList(inputParameters);
+			commandFunction.OutputArguments = ToFunctionArgumentDescriptionList(resultParameters);
 
-			return localfunc;
+			return commandFunction;
 		}
 
 		/// <summary>

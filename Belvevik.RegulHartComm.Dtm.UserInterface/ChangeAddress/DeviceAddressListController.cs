@@ -101,11 +101,11 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.ChangeAddress
                     if (_vm.CheckAddresses())
                     {
                         var request = new WriteDeviceAdrRequestMessage();
-                        foreach (var deviceNode in _vm.Channels)
+                        foreach (var channel in _vm.Channels)
                         {
                             var deviceAdrInfos = new List<DeviceAdrInfo>();
 
-                            foreach (var newDeviceInfo in deviceNode.DeviceAdrInfoList)
+                            foreach (var newDeviceInfo in channel.DeviceAdrInfoList)
                             {
                                 // New address records are built from the edited view models, so
                                 // the request holds the values as they were when Apply was
@@ -115,7 +115,7 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.ChangeAddress
 
                             // The channel name is the key, so two channels with the same name
                             // would collide when added.
-                            request.DeviceChannels.Add(deviceNode.ChannelName, deviceAdrInfos.ToArray());
+                            request.DeviceChannels.Add(channel.ChannelName, deviceAdrInfos.ToArray());
                         }
 
                         var requests = new FdtList<DtmRequestMessage>(request);

@@ -51,7 +51,7 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.ChangeAddress
 
             // Registers the refresh action under REFRESH_CUSTOM_ACTION. Its name is also used as
             // its description.
-            var applyAgainCustomAction = new ApplicationSpecificActionItem(
+            var refreshCustomAction = new ApplicationSpecificActionItem(
                 true,
                 applicationSpecificActionId: REFRESH_CUSTOM_ACTION,
                 actionName: Strings.RefreshCustomActionName,
@@ -60,7 +60,7 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.ChangeAddress
             var applicationSpecificActionItems =
                 new FdtList<ApplicationSpecificActionItem>()
                 {
-                    applyAgainCustomAction
+                    refreshCustomAction
                 };
 
             // Actions are set before the first request, so they are in place even if that request

@@ -93,7 +93,7 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.Controls
                 }
                 // TextChanged is attached only after the initial text is filled in, so loading the
                 // bound value does not immediately write it back.
-                _templateLeftTextBox.TextChanged += _templateLeftTextBoxOnTextChanged;
+                _templateLeftTextBox.TextChanged += _templateTextBoxOnTextChanged;
             }
 
             if (_templateMidLeftTextBox != null)
@@ -109,7 +109,7 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.Controls
                 {
                     _templateMidLeftTextBox.Text = stringOfEach[1];
                 }
-                _templateMidLeftTextBox.TextChanged += _templateLeftTextBoxOnTextChanged;
+                _templateMidLeftTextBox.TextChanged += _templateTextBoxOnTextChanged;
             }
 
             if (_templateMidRightTextBox != null)
@@ -123,7 +123,7 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.Controls
                 {
                     _templateMidRightTextBox.Text = stringOfEach[2];
                 }
-                _templateMidRightTextBox.TextChanged += _templateLeftTextBoxOnTextChanged;
+                _templateMidRightTextBox.TextChanged += _templateTextBoxOnTextChanged;
             }
 
             if (_templateRightTextBox != null)
@@ -137,7 +137,7 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.Controls
                 {
                     _templateRightTextBox.Text = stringOfEach[3];
                 }
-                _templateRightTextBox.TextChanged += _templateLeftTextBoxOnTextChanged;
+                _templateRightTextBox.TextChanged += _templateTextBoxOnTextChanged;
             }
         }
 
@@ -250,7 +250,7 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.Controls
             }
         }
 
-        private void _templateLeftTextBoxOnTextChanged(object sender, TextChangedEventArgs e)
+        private void _templateTextBoxOnTextChanged(object sender, TextChangedEventArgs e)
         {
             var bindingExpression = GetBindingExpression(IPStringContentProperty);
             if (bindingExpression != null)

@@ -30,8 +30,8 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.ScanDevices
         public override void OnDtmSpecificEventOccurred(DtmEventMessage message)
         {
             // Only ScanDevicesMessage is handled; other DTM events are ignored.
-            if (message is ScanDevicesMessage e)
-                _vm.Update(e.ChannelDevices.ToArray());
+            if (message is ScanDevicesMessage scan)
+                _vm.Update(scan.ChannelDevices.ToArray());
         }
 
         public override void InvokeCustomAction(int actionId)

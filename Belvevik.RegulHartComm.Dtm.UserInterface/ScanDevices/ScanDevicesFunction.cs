@@ -20,7 +20,7 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.ScanDevices
 
         protected override void Initialize()
         {
-            var standardActionsIds = new FdtList<StandardActionItem>
+            var standardActions = new FdtList<StandardActionItem>
             {
                 new StandardActionItem(true, StandardActionId.CloseCurrentTool)
             };
@@ -31,7 +31,7 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.ScanDevices
                     Strings.RefreshCustomActionName)
             };
 
-            Function.SetStandardActions(standardActionsIds);
+            Function.SetStandardActions(standardActions);
             Function.SetCustomActions(customActions);
 
             // A first scan is requested as the function opens, so the page has data without
@@ -39,8 +39,8 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.ScanDevices
             var requestQueue = new FdtList<DtmRequestMessage> { new TriggerScanDevicesRequestMessage() };
             // Unlike the controller's Refresh, this passes no callback and waits in
             // EndSendMessages until the send completes, so Initialize blocks for that time.
-            var async = DtmUiMessaging.BeginSendMessages(requestQueue, null, null, null);
-            DtmUiMessaging.EndSendMessages(async);
+            var asyncResult = DtmUiMessaging.BeginSendMessages(requestQueue, null, null, null);
+            DtmUiMessaging.EndSendMessages(asyncResult);
         }
 
         protected override IGuiFunctionController CreateController() => new ScanDevicesController(this);

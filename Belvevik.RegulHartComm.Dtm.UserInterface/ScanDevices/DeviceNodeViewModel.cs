@@ -9,11 +9,22 @@ namespace Belvevik.RegulHartComm.Dtm.UserInterface.ScanDevices
     /// </summary>
     public class DeviceNodeViewModel : PropertyNotificationObject
     {
+        private string _name = string.Empty;
+
         /// <summary>
         /// A null assignment is ignored, so Name keeps its previous value and is never null; it
         /// starts as an empty string.
         /// </summary>
-        private string _name = string.Empty; public string Name { get => _name; set { if (value == null) return; SetProperty(ref _name, value, nameof(Name)); } }
+        public string Name
+        {
+            get => _name;
+            set
+            {
+                if (value == null) return;
+                SetProperty(ref _name, value, nameof(Name));
+            }
+        }
+
         public ObservableCollection<DeviceNodeViewModel> Nodes { get; } = new ObservableCollection<DeviceNodeViewModel>();
     }
 }
